@@ -1,0 +1,12 @@
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+    /// <summary>
+    /// Adds no members to NPDisabledFeatureDemo.
+    /// </summary>
+    public class CloudServicesDemo : NPDisabledFeatureDemo
+    {
+    }
+}
