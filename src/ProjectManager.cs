@@ -111,6 +111,7 @@ public class ProjectManager : MonoBehaviour
         instance = this;
 
         projectsPath = Application.persistentDataPath + "/projects/";
+        Directory.CreateDirectory(projectsPath);
 
         DontDestroyOnLoad(this);
     }

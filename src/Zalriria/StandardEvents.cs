@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace Zalriria
 {
-    public class StandardEvents
+    namespace StandardEvents
     {
         [Serializable]
         public class BasicEvent : UnityEvent { }

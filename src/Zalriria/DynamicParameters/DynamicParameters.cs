@@ -507,6 +507,40 @@ namespace Zalriria.DynamicParameters
         }
 	}
 
+	/// <summary>
+	///   <para>Helper class for handling a Dictionary of Strings.</para>
+	/// </summary>
+	[System.Serializable]
+	public class StringParameters
+	{
+		public List<string>		idList;
+		public List<string> 	valuesList;
+
+		public StringParameters()
+		{
+			idList = new List<string>();
+			valuesList = new List<string>();
+		}
+	}
+
+	/// <summary>
+	///   <para>Helper class for handling a Dictionary of GameObjects, scene objects or prefabs.</para>
+	/// </summary>
+	[System.Serializable]
+	public class ObjectParameters
+	{
+		public List<string>		idList;
+		public List<GameObject> 	valuesList;
+		public bool				arePrefabs;
+
+		public ObjectParameters(bool arePrefabs)
+		{
+			idList = new List<string>();
+			valuesList = new List<GameObject>();
+			this.arePrefabs = arePrefabs;
+		}
+	}
+
     /// <summary>
     ///   <para>Helper class for handling lists of GameObjects.</para>
     /// </summary>
