@@ -177,7 +177,7 @@ public class ProjectManager : MonoBehaviour
                 activeProject.externalSimulation.SetDimensions(vec);
                 break;
             case SimulationType.Showroom:
-                activeProject.internalSimulation.SetDimensions(vec);
+                activeProject.showroomSimulation.SetDimensions(vec);
                 break;
             default:
                 break;
