@@ -103,6 +103,7 @@ public class PictureManager : MonoBehaviour
         {
             if (tex != null)
             {
+                System.IO.Directory.CreateDirectory(ProjectManager.projectsPath + ProjectManager.activeProject.projectID);
                 System.IO.File.WriteAllBytes(ProjectManager.projectsPath + ProjectManager.activeProject.projectID + "/" + activeID + ".jpg", tex.EncodeToJPG());
             }
         }
