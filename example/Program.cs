@@ -52,6 +52,7 @@ public static class Program
         Host.Frame();
         manager.Load(ProjectManager.activeProject.projectID);
         Host.Frame();
+        CornersStep.Run();
     }
 
     static Transform Child(string name, Transform parent, bool rect = false)

@@ -43,6 +43,9 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>Deactivating an object stops its coroutines at once, as in the engine.</summary>
+        internal static void StopCoroutines(Behaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
+
         /// <summary>
         /// One frame of that many seconds: time advances, then pending Start, Update, the Invokes now due, the
         /// coroutines waiting for this frame (a yielded number or null waits one frame) and OnGUI.
@@ -61,7 +64,7 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (c.owner == null || !c.owner.gameObject.activeInHierarchy || !c.routine.MoveNext()) coroutines.Remove(c);
+                if (c.owner == null || !c.routine.MoveNext()) coroutines.Remove(c);
             }
             foreach (MonoBehaviour b in Running()) b.SendMessage("OnGUI");
             Input.keysDown.Clear();

@@ -291,6 +291,7 @@ namespace UnityEngine
             bool shouldRun = enabledField && gameObject.activeInHierarchy;
             if (shouldRun == isActiveAndEnabledField) return;
             isActiveAndEnabledField = shouldRun;
+            if (!gameObject.activeInHierarchy) Host.StopCoroutines(this);
             if (this is MonoBehaviour) SendMessage(shouldRun ? "OnEnable" : "OnDisable");
         }
     }

@@ -26,6 +26,12 @@ namespace UnityEngine
 
         public void SetParent(Transform p) { SetParent(p, true); }
 
+        public void SetAsFirstSibling()
+        {
+            parentField.children.Remove(this);
+            parentField.children.Insert(0, this);
+        }
+
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position, scale = lossyScale;
