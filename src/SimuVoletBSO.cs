@@ -95,7 +95,7 @@ public class SimuVoletBSO : ProductSimulationBase, IProductSimulation
             activeLame.gameObject.SetActive(true);
         }
 
-        assembly.refFilG = lames[lames.Count - 1].Find("venitien_lame_accros_L").gameObject;
+        assembly.refFilG = lames[Mathf.CeilToInt(nombreLames) - 1].Find("venitien_lame_accros_L").gameObject;
 
         Vector3 savedScale = assembly.filBackG.transform.localScale;
         assembly.filBackG.transform.position = assembly.refFilG.transform.TransformPoint(new Vector3(0, SizeTools.GetExtentFromPivot(assembly.refFilG, Alignment.yTop) - 0.003f, 0));

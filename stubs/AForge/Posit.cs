@@ -1,6 +1,7 @@
 // Stand-in for the AForge.NET POSIT estimators (no registry here serves AForge.NET), written from
 // PoseEstimation's calls and the published algorithms: DeMenthon & Davis' POSIT for non-coplanar
-// points and Oberkampf, DeMenthon & Davis' POSIT for coplanar points.
+// points and Oberkampf, DeMenthon & Davis' POSIT for coplanar points, whose two poses are then
+// finished by Levenberg-Marquardt on the image error.
 // Camera frame: x right, y up, z forward. A model point M lies at R * M + T and its image is
 // focalLength * (x / z, y / z). The first model point is the reference point.
 using MathNet.Numerics.LinearAlgebra;
@@ -81,6 +82,11 @@ namespace AForge.Math.Geometry
                         break;
                 }
             }
+            // Close to a face-on view the iteration cannot settle (the tilt comes from a square root
+            // of small numbers), so each branch is finished by Levenberg-Marquardt on the image
+            // error.
+            foreach (PositMath.Pose pose in branches)
+                PositMath.Refine(pose, modelPoints, imagePoints, focalLength);
             int best = branches[0].Error <= branches[1].Error ? 0 : 1;
             BestEstimatedRotation = PositMath.ToMatrix3x3(branches[best].R);
             BestEstimatedTranslation = PositMath.ToVector3(branches[best].T);
@@ -198,6 +204,68 @@ namespace AForge.Math.Geometry
                 error += System.Math.Sqrt(dx * dx + dy * dy);
             }
             return error / modelPoints.Length;
+        }
+
+        /// <summary>
+        /// Levenberg-Marquardt on the image error over a small rotation w (R becomes exp([w]x) R) and T;
+        /// a pose with a point behind the camera is left as it is.
+        /// </summary>
+        public static void Refine(Pose pose, Vector3[] modelPoints, Point[] imagePoints, double focalLength)
+        {
+            double damping = 1e-3;
+            for (int iteration = 0; iteration < MaxIterations && !double.IsInfinity(pose.Error); iteration++)
+            {
+                int n = modelPoints.Length;
+                Matrix<double> jacobian = Matrix<double>.Build.Dense(2 * n, 6);
+                Vector<double> residual = Vector<double>.Build.Dense(2 * n);
+                for (int k = 0; k < n; k++)
+                {
+                    Vector<double> m = pose.R * Vector<double>.Build.DenseOfArray(new double[] { modelPoints[k].X, modelPoints[k].Y, modelPoints[k].Z });
+                    Vector<double> p = m + pose.T;
+                    residual[2 * k] = focalLength * p[0] / p[2] - imagePoints[k].X;
+                    residual[2 * k + 1] = focalLength * p[1] / p[2] - imagePoints[k].Y;
+                    // d(image)/dp, then dp/dT = I and dp/dw = -[R M]x.
+                    double[,] dImage = { { focalLength / p[2], 0, -focalLength * p[0] / (p[2] * p[2]) }, { 0, focalLength / p[2], -focalLength * p[1] / (p[2] * p[2]) } };
+                    double[,] dRotation = { { 0, m[2], -m[1] }, { -m[2], 0, m[0] }, { m[1], -m[0], 0 } };
+                    for (int r = 0; r < 2; r++)
+                        for (int c = 0; c < 3; c++)
+                        {
+                            jacobian[2 * k + r, c] = dImage[r, 0] * dRotation[0, c] + dImage[r, 1] * dRotation[1, c] + dImage[r, 2] * dRotation[2, c];
+                            jacobian[2 * k + r, 3 + c] = dImage[r, c];
+                        }
+                }
+                Matrix<double> normal = jacobian.TransposeThisAndMultiply(jacobian);
+                Vector<double> gradient = jacobian.TransposeThisAndMultiply(residual);
+                Vector<double> step = (normal + Matrix<double>.Build.DenseDiagonal(6, 6, damping * normal.Diagonal().Maximum())).Solve(-gradient);
+                Pose next = new Pose { R = Rotation(step[0], step[1], step[2]) * pose.R, T = pose.T + step.SubVector(3, 3), Z0 = pose.Z0 };
+                next.Error = ImageError(next, modelPoints, imagePoints, focalLength);
+                if (next.Error < pose.Error)
+                {
+                    bool converged = pose.Error - next.Error < Tolerance;
+                    pose.R = next.R;
+                    pose.T = next.T;
+                    pose.Error = next.Error;
+                    damping /= 10;
+                    if (converged)
+                        break;
+                }
+                else if ((damping *= 10) > 1e10)
+                {
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// exp([w]x) by Rodrigues' formula.
+        /// </summary>
+        private static Matrix<double> Rotation(double wx, double wy, double wz)
+        {
+            double angle = System.Math.Sqrt(wx * wx + wy * wy + wz * wz);
+            Matrix<double> k = Matrix<double>.Build.DenseOfArray(new[,] { { 0, -wz, wy }, { wz, 0, -wx }, { -wy, wx, 0 } });
+            if (angle > 0)
+                k /= angle;
+            return Matrix<double>.Build.DenseIdentity(3) + k * System.Math.Sin(angle) + k * k * (1 - System.Math.Cos(angle));
         }
 
         public static Matrix3x3 ToMatrix3x3(Matrix<double> r)
