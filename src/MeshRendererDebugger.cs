@@ -14,7 +14,7 @@ public class MeshRendererDebugger : MonoBehaviour {
         {
 			LogData();
         }
-        else
+        else if (Input.touchCount != 3)
         {
         	isLogged = false;
         }

@@ -39,10 +39,10 @@ public class ZoomTool : MonoBehaviour
     public void SetZoom(float pZoom)
     {
         // For example, base 5 and pZoom -2 give a depth of 3.
-        zoomFactor = pZoom + zoomBase;
+        zoomFactor = pZoom;
         // Keeps the target at the same screen point and changes only its depth from Camera.main.
         Vector3 tempZoom = Camera.main.WorldToScreenPoint(target.transform.position);
-        tempZoom.z = zoomFactor;
+        tempZoom.z = zoomFactor + zoomBase;
         target.transform.position = Camera.main.ScreenToWorldPoint(tempZoom);
     }
 
