@@ -171,7 +171,7 @@ namespace AForge.Math.Geometry
 
             double z0 = focalLength / scale;
             Vector<double> p0 = Vector<double>.Build.DenseOfArray(new[] { image0.X * z0 / focalLength, image0.Y * z0 / focalLength, z0 });
-            Vector<double> m0 = Vector<double>.Build.DenseOfArray(new double[] { model0.X, model0.Y, model0.Z });
+            Vector<double> m0 = ToVector(model0);
             return new Pose { R = r, T = p0 - r * m0, Z0 = z0 };
         }
 
@@ -195,7 +195,7 @@ namespace AForge.Math.Geometry
             double error = 0;
             for (int n = 0; n < modelPoints.Length; n++)
             {
-                Vector<double> m = Vector<double>.Build.DenseOfArray(new double[] { modelPoints[n].X, modelPoints[n].Y, modelPoints[n].Z });
+                Vector<double> m = ToVector(modelPoints[n]);
                 Vector<double> p = pose.R * m + pose.T;
                 if (p[2] <= 0)
                     return double.PositiveInfinity;
@@ -220,7 +220,7 @@ namespace AForge.Math.Geometry
                 Vector<double> residual = Vector<double>.Build.Dense(2 * n);
                 for (int k = 0; k < n; k++)
                 {
-                    Vector<double> m = pose.R * Vector<double>.Build.DenseOfArray(new double[] { modelPoints[k].X, modelPoints[k].Y, modelPoints[k].Z });
+                    Vector<double> m = pose.R * ToVector(modelPoints[k]);
                     Vector<double> p = m + pose.T;
                     residual[2 * k] = focalLength * p[0] / p[2] - imagePoints[k].X;
                     residual[2 * k + 1] = focalLength * p[1] / p[2] - imagePoints[k].Y;
@@ -281,6 +281,11 @@ namespace AForge.Math.Geometry
         public static Vector3 ToVector3(Vector<double> t)
         {
             return new Vector3((float)t[0], (float)t[1], (float)t[2]);
+        }
+
+        private static Vector<double> ToVector(Vector3 v)
+        {
+            return Vector<double>.Build.DenseOfArray(new double[] { v.X, v.Y, v.Z });
         }
 
         private static double Get(Vector3 v, int c)
