@@ -14,7 +14,7 @@ public class ScalingTool : ToolBase
 
         if (target != null)
         {
-            target.localScale += Vector3.one * scrollValue.x;
+            target.localScale += Vector3.one * scrollValue.y;
         }
     }
 }

@@ -160,7 +160,7 @@ public class UserInterface : MonoBehaviour
 
     public void BackOneLevel()
     {
-        if(levelHierarchy.Count > 2)
+        if(levelHierarchy.Count > 1)
             ChangeScreen(levelHierarchy[levelHierarchy.Count - 2]);
     }
 

@@ -167,6 +167,9 @@ public class ScreenTests : SceneTest
         Assert.False(Shown(ui, "Project"));
         ui.RegisterHierarchy(1, "Projects");
         Assert.Equal(new[] { "Home", "Projects" }, ui.levelHierarchy);
+        ui.BackOneLevel();
+        Assert.True(Shown(ui, "Home"));
+        Assert.False(Shown(ui, "Projects"));
 
         Assert.Same(ui.uiOverlay[0], ui.GetGuiScreenByName("Help"));
         ui.ClearGuiScreen();

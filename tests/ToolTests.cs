@@ -62,7 +62,7 @@ public class ToolTests : SceneTest
         scale.target = target;
         scale.inputFactor = 0.5f;
         Input.touches.Clear();
-        Input.mouseScrollDelta = new Vector2(2, 0);
+        Input.mouseScrollDelta = new Vector2(0, 2);
         Host.Frame();
         Near(new Vector3(2, 2, 2), target.localScale);
         scale.onScaleInit.AddListener(f => got.Add("init " + f));
