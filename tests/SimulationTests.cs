@@ -191,4 +191,27 @@ public class SimulationTests : SceneTest
         ElementProperties.SetZoneOffsetData(dependent, 3, Vector3.zero);
         Assert.Empty(zones);
     }
+
+    [Fact]
+    public void DependentsStayPutFrameAfterFrameAndALockedOneKeepsItsRealSize()
+    {
+        var box = Part("box", null, Vector3.zero, new Vector3(1, 0.2f, 0.2f));
+        box.transform.localScale = new Vector3(1.4f, 1, 1);
+        GameObject cap = Part("cap", null, Vector3.zero, new Vector3(0.02f, 0.3f, 0.2f)), top = Part("top", null, Vector3.zero, new Vector3(0.1f, 0.1f, 0.1f));
+        GameObject locked = Part("lockedCap", null, new Vector3(-0.02f, 0, 0), new Vector3(0, 0.2f, 0.2f));
+        var properties = box.AddComponent<ElementProperties>();
+        properties.dependencies.Add(new ElementProperties.Dependency(cap, true, new Vector3(1, 0.5f, 0.5f), new Vector3(0.01f, 0, 0)));
+        properties.dependencies.Add(new ElementProperties.Dependency(top, true, new Vector3(0.5f, 1, 0), Vector3.zero));
+        properties.dependencies.Add(new ElementProperties.Dependency(locked, true, new Vector3(0, 0.5f, 0.5f), Vector3.zero) { lockScaleToRealSize = true });
+
+        for (int frame = 0; frame < 30; frame++) Host.Frame();
+        Near(new Vector3(1.41f, 0.1f, 0.1f), cap.transform.position);
+        Near(new Vector3(0.7f, 0.2f, 0), top.transform.position);
+        Near(Vector3.one, locked.transform.lossyScale); // its mesh's real size in the world
+
+        box.transform.localScale = new Vector3(2.8f, 1, 1);
+        for (int frame = 0; frame < 30; frame++) Host.Frame();
+        Near(new Vector3(2.81f, 0.1f, 0.1f), cap.transform.position);
+        Near(Vector3.one, locked.transform.lossyScale);
+    }
 }

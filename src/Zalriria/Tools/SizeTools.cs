@@ -1,3 +1,4 @@
+using Configuration;
 using UnityEngine;
 using Zalriria.Enums;
 
@@ -11,10 +12,18 @@ namespace Zalriria.Tools
         /// <summary>
         /// Size of the mesh bounds along obj's own axes, times obj.localScale: the size obj takes in
         /// its parent's space. With includeChildren, the children's meshes count too. Zero with no mesh.
+        /// A dependent that its parent locks to its real size measures as it stands locked: the scale
+        /// that makes its mesh its real size in the world, whatever its parents' scale.
         /// </summary>
         public static Vector3 GetSize(this GameObject obj, bool includeChildren = false)
         {
-            return Vector3.Scale(GetLocalBounds(obj, includeChildren).size, obj.transform.localScale);
+            Vector3 scale = obj.transform.localScale;
+            if (IsLockedToRealSize(obj))
+            {
+                Vector3 hierarchyScale = GetHierarchyScale(obj);
+                scale = new Vector3(1 / hierarchyScale.x, 1 / hierarchyScale.y, 1 / hierarchyScale.z);
+            }
+            return Vector3.Scale(GetLocalBounds(obj, includeChildren).size, scale);
         }
 
         /// <summary>
@@ -65,8 +74,8 @@ namespace Zalriria.Tools
         }
 
         /// <summary>
-        /// Sets the localScale that makes GetSize(obj, false) equal size. An axis where the mesh
-        /// has no extent keeps its scale.
+        /// Sets the localScale that makes the mesh's size times localScale equal size. An axis where
+        /// the mesh has no extent keeps its scale.
         /// </summary>
         public static void SetSize(GameObject obj, Vector3 size)
         {
@@ -84,6 +93,8 @@ namespace Zalriria.Tools
 
         /// <summary>
         /// Mesh bounds in obj's mesh space; children's mesh bounds are brought in corner by corner.
+        /// The dependents that obj's ElementProperties places are left out: they are placed from
+        /// this measure and must not move it.
         /// </summary>
         static Bounds GetLocalBounds(GameObject obj, bool includeChildren)
         {
@@ -93,7 +104,7 @@ namespace Zalriria.Tools
 
             foreach (MeshFilter filter in filters)
             {
-                if (filter == null || filter.sharedMesh == null)
+                if (filter == null || filter.sharedMesh == null || InDependent(obj, filter.transform))
                     continue;
 
                 Bounds meshBounds = filter.sharedMesh.bounds;
@@ -112,6 +123,30 @@ namespace Zalriria.Tools
             }
 
             return bounds;
+        }
+
+        /// <summary>
+        /// Whether t is, or stands under, one of the dependents of obj's ElementProperties.
+        /// </summary>
+        static bool InDependent(GameObject obj, Transform t)
+        {
+            ElementProperties properties = obj.GetComponent<ElementProperties>();
+            for (; properties != null && t != null && t != obj.transform; t = t.parent)
+            {
+                if (properties.dependencies.Exists(d => d.dependency == t.gameObject))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Whether obj's parent holds it as a dependency with lockScaleToRealSize.
+        /// </summary>
+        static bool IsLockedToRealSize(GameObject obj)
+        {
+            Transform parent = obj.transform.parent;
+            ElementProperties properties = parent == null ? null : parent.GetComponent<ElementProperties>();
+            return properties != null && properties.dependencies.Exists(d => d.dependency == obj && d.lockScaleToRealSize);
         }
 
         #endregion
