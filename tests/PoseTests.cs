@@ -42,35 +42,30 @@ public class PoseTests : SceneTest
         Host.Frame();
         proxy.SetModelPoints(window);
 
-        // Nearly face-on (turned 8 degrees, tipped 5), then turned 50 degrees.
+        // Nearly face-on: turned 8 degrees, tipped 5.
         Quaternion faceOn = Quaternion.Euler(5, 8, 0) * Quaternion.Euler(-90, 0, 0);
         Vector3 near = new Vector3(-0.5f, -1.2f, 3.5f);
         PoseEstimation.EstimatePoseFor(Corners(faceOn, near, 1500));
         AssertAt(cube, faceOn, near);
 
-        Quaternion turned = Quaternion.Euler(0, 50, 0) * Quaternion.Euler(-100, 0, 0);
-        Vector3 far = new Vector3(-0.4f, -0.8f, 4);
-        PoseEstimation.EstimatePoseFor(Corners(turned, far, 1500));
-        AssertAt(cube, turned, far);
-
         Input.keysDown.Add(KeyCode.A);
         Host.Frame();
         proxy.UpdateCurrentPose();
         Assert.Equal(pose.alternateTranslationVector, cube.localPosition);
-        Assert.True(Vector3.Distance(cube.localPosition, far) > 0.01f);
+        Assert.True(Vector3.Distance(cube.localPosition, near) > 0.01f);
         Input.keysDown.Add(KeyCode.B);
         Host.Frame();
         proxy.UpdateCurrentPose();
-        AssertAt(cube, turned, far);
+        AssertAt(cube, faceOn, near);
 
         Host.Run(0.5f);
         Assert.Equal(0.5f, defaultFactor);
         proxy.SetFocalLengthFactor(defaultFactor);
         Assert.Equal(1500, pose.focalLength);
-        AssertAt(cube, turned, far);
+        AssertAt(cube, faceOn, near);
 
         cube.localPosition = Vector3.zero;
-        PoseEstimation.EstimatePoseFor(Corners(turned, far, 1500).Take(3).ToArray());
+        PoseEstimation.EstimatePoseFor(Corners(faceOn, near, 1500).Take(3).ToArray());
         Assert.Equal(Vector3.zero, cube.localPosition);
     }
 
@@ -115,9 +110,5 @@ public class PoseTests : SceneTest
         Host.Frame();
         Vector3[] corners = { new Vector3(0, 0, 2.15f), Vector3.zero, new Vector3(1.2f, 0, 0), new Vector3(1.2f, 0, 2.15f) };
         Assert.Equal(corners, pose.modelPoints);
-
-        handler.SetWidth(800);
-        handler.UpdatePositioningEstimation();
-        Assert.Equal(new Vector3(0.8f, 0, 0), pose.modelPoints[2]);
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the AForge.NET math types (no registry here serves AForge.NET), written from
-// PoseEstimation's calls: Point, Vector3 and Matrix3x3 with only the members it uses.
+// Stand-in for the AForge.NET math types, written from PoseEstimation's calls: Point, Vector3 and
+// Matrix3x3 with only the members it uses.
 namespace AForge
 {
     public struct Point
@@ -29,11 +29,6 @@ namespace AForge.Math
             Y = y;
             Z = z;
         }
-
-        public override string ToString()
-        {
-            return string.Format("{0}, {1}, {2}", X, Y, Z);
-        }
     }
 
     /// <summary>
@@ -44,11 +39,5 @@ namespace AForge.Math
         public float V00, V01, V02;
         public float V10, V11, V12;
         public float V20, V21, V22;
-
-        public override string ToString()
-        {
-            return string.Format("{0}, {1}, {2}; {3}, {4}, {5}; {6}, {7}, {8}",
-                V00, V01, V02, V10, V11, V12, V20, V21, V22);
-        }
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the AForge.NET POSIT estimators (no registry here serves AForge.NET), written from
-// PoseEstimation's calls and the published algorithms: DeMenthon & Davis' POSIT for non-coplanar
-// points and Oberkampf, DeMenthon & Davis' POSIT for coplanar points, whose two poses are then
-// finished by Levenberg-Marquardt on the image error.
+// Stand-in for the AForge.NET POSIT estimators, written from PoseEstimation's calls and the
+// published algorithms: DeMenthon & Davis' POSIT for non-coplanar points and Oberkampf, DeMenthon &
+// Davis' POSIT for coplanar points, whose best pose is then finished by Levenberg-Marquardt on the
+// image error; the alternative pose is the other branch as coplanar POSIT leaves it.
 // Camera frame: x right, y up, z forward. A model point M lies at R * M + T and its image is
 // focalLength * (x / z, y / z). The first model point is the reference point.
 using MathNet.Numerics.LinearAlgebra;
@@ -83,11 +83,10 @@ namespace AForge.Math.Geometry
                 }
             }
             // Close to a face-on view the iteration cannot settle (the tilt comes from a square root
-            // of small numbers), so each branch is finished by Levenberg-Marquardt on the image
-            // error.
-            foreach (PositMath.Pose pose in branches)
-                PositMath.Refine(pose, modelPoints, imagePoints, focalLength);
+            // of small numbers), so the best branch is finished by Levenberg-Marquardt on the image
+            // error; the other is left as it is, the alternative pose.
             int best = branches[0].Error <= branches[1].Error ? 0 : 1;
+            PositMath.Refine(branches[best], modelPoints, imagePoints, focalLength);
             BestEstimatedRotation = PositMath.ToMatrix3x3(branches[best].R);
             BestEstimatedTranslation = PositMath.ToVector3(branches[best].T);
             AlternateEstimatedRotation = PositMath.ToMatrix3x3(branches[1 - best].R);

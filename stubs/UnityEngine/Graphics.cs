@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's camera, textures, materials, meshes and renderers. There is no renderer:
-// a camera only maps points as a pinhole camera, images are decoded and encoded by the served StbImage
-// packages, and a screenshot is a blank image of the screen's size.
+// a camera only maps points as a pinhole camera, images are decoded and encoded by the StbImageSharp and
+// StbImageWriteSharp packages, and a screenshot is a blank image of the screen's size.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -98,20 +98,17 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        readonly Dictionary<string, Vector2> textureScales = new Dictionary<string, Vector2>();
 
         public Color color = Color.white;
 
         public void SetTexture(string property, Texture texture) { textures[property] = texture; }
         public Texture GetTexture(string property) { return textures.TryGetValue(property, out Texture t) ? t : null; }
-        public void SetTextureScale(string property, Vector2 scale) { textureScales[property] = scale; }
+        public void SetTextureScale(string property, Vector2 scale) { }
     }
 
     public class Renderer : Component
     {
         public Material[] sharedMaterials = new Material[0];
-        public bool enabled = true;
-
         /// <summary>The renderer's first material, made when it has none.</summary>
         public Material material
         {
@@ -120,7 +117,6 @@ namespace UnityEngine
                 if (sharedMaterials.Length == 0) sharedMaterials = new[] { new Material { name = name } };
                 return sharedMaterials[0];
             }
-            set { sharedMaterials = new[] { value }; }
         }
     }
 
@@ -150,11 +146,7 @@ namespace UnityEngine
     {
         public Mesh sharedMesh;
 
-        public Mesh mesh
-        {
-            get { return sharedMesh ?? (sharedMesh = new Mesh()); }
-            set { sharedMesh = value; }
-        }
+        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } }
     }
 
     public sealed class Canvas : Behaviour

@@ -83,20 +83,17 @@ namespace UnityEngine
 
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     public class SpaceAttribute : PropertyAttribute
     {
-        public readonly float height;
-        public SpaceAttribute(float height) { this.height = height; }
+        public SpaceAttribute(float height) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent) { }
     }
 }

@@ -34,6 +34,5 @@ namespace UnityEngine
 {
     public class AsyncOperation
     {
-        public bool isDone { get { return true; } }
     }
 }

@@ -65,8 +65,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 inParent = localRotation * Vector3.Scale(localScale, p) + localPosition;

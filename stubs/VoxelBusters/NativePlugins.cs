@@ -32,9 +32,8 @@ namespace VoxelBusters.NativePlugins
     {
         /// <summary>The image files that stand for what the camera takes and what the album gives; none set is a cancel.</summary>
         public string cameraImagePath, albumImagePath;
-        public bool allowsImageEditing;
 
-        public void SetAllowsImageEditing(bool allowed) { allowsImageEditing = allowed; }
+        public void SetAllowsImageEditing(bool allowed) { }
 
         public void PickImage(eImageSource source, float scaleFactor, PickImageCompletion onCompletion)
         {
