@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 13, 14, 15, 16 and job 5's corners.
 public class CornerTests : SceneTest
 {
     static Camera Cam(Vector3 position, float pitch)

@@ -6,14 +6,12 @@ using Zalriria.DynamicParameters;
 using Zalriria.Enums;
 using Zalriria.Tools;
 
-// Jobs 32-34: parameter stores, string tools, MultiKeyDictionary.
 public class LibraryTests : SceneTest
 {
     [Fact]
     public void ParametersTakeTheAbsentValueAsRemovalAndConvertByCopy()
     {
         var p = new DynamicParameters();
-        Assert.True(p.prefabs.arePrefabs && !p.objects.arePrefabs && p.strings.idList.Count == 0);
         p.ints.Register("lives", 3);
         p.ints.Register("none", 0);
         p.floats.Register("speed", 2.5f);

@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 5 (dimensions), 7, 8, 18, 19, 22.
 public class ScreenTests : SceneTest
 {
     readonly Sprite ar = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);

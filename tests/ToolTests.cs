@@ -6,7 +6,6 @@ using Xunit;
 using Zalriria.StandardEvents;
 using Zalriria.Tools;
 
-// Jobs 25-31: tools and UI glue.
 public class ToolTests : SceneTest
 {
     readonly List<string> got = new List<string>();
@@ -130,14 +129,14 @@ public class ToolTests : SceneTest
         proxy.transform.localPosition = new Vector3(1, 2, 3);
         proxy.onPos.AddListener(v => got.Add("pos " + v));
         proxy.onScale.AddListener(v => got.Add("size " + v));
-        proxy.onRot.AddListener(q => Near(Vector3.right, q * Vector3.forward));
+        proxy.onRot.AddListener(q => got.Add("rot " + q * Vector3.forward));
         proxy.initRotation = new Vector3(0, 90, 0);
         proxy.InitRotation();
         proxy.PopPosition();
         proxy.PopRotation();
         proxy.PopScale();
         Assert.Equal(new[] { "float 12", "Width:\n mm", "Width:\n120 mm", "vector (3, 0, -2)", "push p1", "pop p1",
-            "pos (1.00, 2.00, 3.00)", "size (1.00, 1.00, 1.00)" }, got);
+            "pos (1.00, 2.00, 3.00)", "rot (1.00, 0.00, 0.00)", "size (1.00, 1.00, 1.00)" }, got);
 
         var colour = Make<uiImageColorHandler>();
         colour.image = Make<Image>();
