@@ -130,7 +130,7 @@ public class SimuVoletBSO : ProductSimulationBase, IProductSimulation
             return;
 
         ColorHandler.linkedObjects.Clear();
-        ColorHandler.linkedObjects.Register("venitien", lames[Mathf.RoundToInt(lames.Count * 3f / 4f)].gameObject);
+        ColorHandler.linkedObjects.Register("venitien", lames[Mathf.RoundToInt((lames.Count - 1) * 3f / 4f)].gameObject);
         ColorHandler.linkedObjects.Register("caissonBSO", assembly.caissons[0]);
         ColorHandler.UpdateRegistered();
     }

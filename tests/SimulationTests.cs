@@ -122,6 +122,11 @@ public class SimulationTests : SceneTest
         Assert.Equal(Quaternion.Euler(100, 0, 180), slats[0].localRotation);
         handler.SetStoreState(true);
         Assert.Equal(Quaternion.Euler(149, 0, 180), slats[10].localRotation);
+
+        handler.SetHeight(350);
+        handler.UpdateProductDisplay();
+        Assert.Equal(2, Slats(b.lames).Length); // (0.35 - 0.2 - 0.06) / 0.07 = 1.3
+        Assert.Same(Slats(b.lames)[1].gameObject, ColorHandler.linkedObjects.GetByID("venitien")[0]);
     }
 
     ColorHandler Swatches(string id, Transform canvas, Material material)
