@@ -204,6 +204,10 @@ public class PoseEstimation : MonoBehaviour
             }
 
             pose.EstimatePose(newimgPoints, out rotationMatrix, out translationVector);
+
+            // POSIT gives a single pose, so it stands for both choices of type.
+            bestRotation = alternateRotation = ToUnityQuaternion(rotationMatrix);
+            bestTranslationVector = alternateTranslationVector = ToUnityVector3(translationVector);
         }
         else
         {

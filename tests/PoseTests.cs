@@ -10,9 +10,9 @@ public class PoseTests : SceneTest
     /// The corners that a camera with this focal length sees from the pose, marked on the y = 0
     /// plane that Camera.main looks down on.
     /// </summary>
-    static Vector2[] Corners(Quaternion q, Vector3 t, float focalLength)
+    static Vector2[] Corners(Quaternion q, Vector3 t, float focalLength, Vector3[] model = null)
     {
-        return window.Select(m =>
+        return (model ?? window).Select(m =>
         {
             Vector3 p = q * m + t;
             Vector3 screen = new Vector3(Screen.width / 2f + focalLength * p.x / p.z, Screen.height / 2f + focalLength * p.y / p.z, 10);
@@ -21,9 +21,9 @@ public class PoseTests : SceneTest
         }).ToArray();
     }
 
-    static void AssertAt(Transform cube, Quaternion q, Vector3 t)
+    static void AssertAt(Transform cube, Quaternion q, Vector3 t, Vector3[] model = null)
     {
-        foreach (Vector3 m in window)
+        foreach (Vector3 m in model ?? window)
             Assert.True(Vector3.Distance(cube.localRotation * m + cube.localPosition, q * m + t) < 1e-3f);
     }
 
@@ -67,6 +67,15 @@ public class PoseTests : SceneTest
         cube.localPosition = Vector3.zero;
         PoseEstimation.EstimatePoseFor(Corners(faceOn, near, 1500).Take(3).ToArray());
         Assert.Equal(Vector3.zero, cube.localPosition);
+
+        // Plain POSIT, for points off one plane, places the cube whichever pose is chosen.
+        Vector3[] solid = { Vector3.zero, new Vector3(0.6f, 0, 0), new Vector3(0, 0.5f, 0), new Vector3(0, 0, 0.4f) };
+        pose.useCoplanarPosit = false;
+        proxy.SetModelPoints(solid);
+        Input.keysDown.Add(KeyCode.A);
+        Host.Frame();
+        PoseEstimation.EstimatePoseFor(Corners(faceOn, near, 1500, solid));
+        AssertAt(cube, faceOn, near, solid);
     }
 
     static GameObject Part(string name, Component parent)
