@@ -113,8 +113,8 @@ public class ColorHandler : MonoBehaviour
                     " >> ",
                     ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy
                 }));
-                // The panel shows when any linked object is activeSelf; its position comes from
-                // the last one also active in the hierarchy.
+                // The panel shows when a linked object is activeSelf and active in the hierarchy;
+                // its position comes from the last such one.
                 if (ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeSelf)
                 {
                     flag = true;
@@ -124,7 +124,7 @@ public class ColorHandler : MonoBehaviour
                     }
                 }
             }
-            if (!flag)
+            if (!flag || gameObject == null)
             {
                 this.selectionUI.gameObject.SetActive(false);
             }

@@ -167,6 +167,11 @@ public class SimulationTests : SceneTest
         Assert.True(box.selectionUI.activeSelf);
         Assert.True((beside - box.selectionUI.GetComponent<RectTransform>().anchoredPosition).magnitude < 0.01f);
         Assert.False(slats.selectionUI.activeSelf);
+
+        // The registered box hidden with its product: the menu hides too.
+        vr.gameObject.SetActive(false);
+        ColorHandler.UpdateRegistered();
+        Assert.False(box.selectionUI.activeSelf);
     }
 
     [Fact]
