@@ -44,6 +44,7 @@ public class Timer : MonoBehaviour
             onTimeOut.Invoke();
 
             isRunning = false;
+            timeLeft = delay;
         }
     }
 }

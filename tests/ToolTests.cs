@@ -209,6 +209,11 @@ public class ToolTests : SceneTest
         Assert.Empty(got);
         Host.Run(1);
         Assert.Equal(new[] { "timeout" }, got);
+        timer.Run();
+        Host.Run(0.45f);
+        Assert.Single(got);
+        Host.Run(0.1f);
+        Assert.Equal(new[] { "timeout", "timeout" }, got);
 
         var reference = new GameObject("Reference");
         reference.SetActive(false);
