@@ -27,6 +27,8 @@ public class ToolBase : MonoBehaviour {
         }
 
 		if (Input.touchCount == 2) {
+            if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
+                prevMousePosition = Input.GetTouch(0).position - Input.GetTouch(1).position;
             scrollValue = Input.GetTouch(0).position - Input.GetTouch(1).position - prevMousePosition;
             prevMousePosition = Input.GetTouch(0).position - Input.GetTouch(1).position;
         } else {
@@ -36,7 +38,7 @@ public class ToolBase : MonoBehaviour {
         // Only a single-finger drag moves. Any other touch count gives zero.
         displacement = inputFactor * inputDisplacement;
 
-		scrollValue = inputFactor * Input.mouseScrollDelta;
+		scrollValue = inputFactor * (scrollValue + (Vector3)Input.mouseScrollDelta);
 	}
 
     /// <summary>

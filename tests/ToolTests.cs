@@ -64,6 +64,14 @@ public class ToolTests : SceneTest
         Input.mouseScrollDelta = new Vector2(0, 2);
         Host.Frame();
         Near(new Vector3(2, 2, 2), target.localScale);
+        Input.mouseScrollDelta = Vector2.zero;
+        Input.touches.Add(new Touch { position = new Vector2(0, 100), phase = TouchPhase.Began });
+        Input.touches.Add(new Touch { phase = TouchPhase.Began });
+        Host.Frame();
+        Input.touches[0] = new Touch { position = new Vector2(0, 104), phase = TouchPhase.Moved };
+        Input.touches[1] = new Touch { phase = TouchPhase.Moved };
+        Host.Frame();
+        Near(new Vector3(4, 4, 4), target.localScale);
         scale.onScaleInit.AddListener(f => got.Add("init " + f));
         scale.onScale.AddListener(v => got.Add("scale " + v));
         scale.SetStartingScale(new Vector3(3, 4, 5));

@@ -9,6 +9,7 @@ namespace UnityEngine
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
     public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum TouchPhase { Began, Moved }
 
     public static class Screen
     {
@@ -27,6 +28,7 @@ namespace UnityEngine
     {
         public Vector2 position;
         public Vector2 deltaPosition;
+        public TouchPhase phase;
     }
 
     /// <summary>What the host sets is what the scripts read; keys pressed last only for the next frame.</summary>
