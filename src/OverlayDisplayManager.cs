@@ -51,12 +51,6 @@ public class OverlayDisplayManager : MonoBehaviour
         {
             for(int i = 0; i < sizes.Length; ++i)
             {
-                if(i == sizes.Length - 1)
-                {
-                    Debug.LogError("Size is out of bounds");
-                    return;
-                }
-
                 if (tempI > sizes[i].height)
                 {
                     currentProductSize = sizes[i];
@@ -65,6 +59,12 @@ public class OverlayDisplayManager : MonoBehaviour
                 else
                 {
                     break;
+                }
+
+                if(i == sizes.Length - 1)
+                {
+                    Debug.LogError("Size is out of bounds");
+                    return;
                 }
             }
         }
@@ -216,7 +216,7 @@ public class OverlayDisplayManager : MonoBehaviour
                 height = totalHeight - (baseBorder) - topBorder;
             }
             overlapPercentage = (overlap) / height;
-            onNewOverlapPercentage.Invoke(overlap + " mm");
+            onNewOverlapPercentage.Invoke((Mathf.RoundToInt(overlapPercentage * 1000.0f) * 0.1f) + "%");
             if (overflowDisplay != null)
             {
                 overflowDisplay.text = (Mathf.RoundToInt(overlap).ToString() + "/" + Mathf.RoundToInt(height) + " => " + (Mathf.RoundToInt(overlapPercentage * 1000.0f) * 0.1f) + "%");

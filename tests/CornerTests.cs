@@ -89,6 +89,7 @@ public class CornerTests : SceneTest
         overlay.onNewSize.AddListener(texts.Add);
         overlay.onNewSizeDelta.AddListener(texts.Add);
         overlay.onNewOverlap.AddListener(texts.Add);
+        overlay.onNewOverlapPercentage.AddListener(texts.Add);
         overlay.onCornerSave.AddListener(manager.SetCorners);
         overlay.SaveCorners();
         Assert.Equal(window.Length, ProjectManager.activeProject.internalSimulation.corners.Length);
@@ -97,7 +98,7 @@ public class CornerTests : SceneTest
         overlay.SetBorder("120");
         overlay.SetLowerBorder("50");
         overlay.ShowMainProduct(true);
-        Assert.Equal(new[] { "150 mm", "35 mm", "30 mm", "35 mm" }, texts);
+        Assert.Equal(new[] { "150 mm", "35 mm", "30 mm", "2.3%", "35 mm" }, texts);
         Assert.Equal("30/1330 => 2.3%", overlay.overflowDisplay.text);
         Assert.Equal(Color.white, area.transform.GetChild(0).GetComponent<MeshRenderer>().material.color);
         Near(Vector3.Lerp(window[1], window[0], 30f / 1330), area.curvePoints[0].point.transform.position);
