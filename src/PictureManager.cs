@@ -107,9 +107,9 @@ public class PictureManager : MonoBehaviour
                 System.IO.File.WriteAllBytes(ProjectManager.projectsPath + ProjectManager.activeProject.projectID + "/" + activeID + ".jpg", tex.EncodeToJPG());
             }
         }
-        catch
+        catch (System.Exception e)
         {
-
+            Debug.LogError("Unable to save photo " + activeID + ": " + e.Message);
         }
     }
 }

@@ -108,6 +108,17 @@ public class ScreenTests : SceneTest
         Assert.True(saved.LoadImage(File.ReadAllBytes(ProjectManager.projectsPath + "p/int.jpg")));
         Assert.Equal(4, saved.width);
         Assert.False(File.Exists(ProjectManager.projectsPath + "p/ext.jpg"));
+
+        // A file where the project's folder should be: the failure is reported.
+        var errors = new List<string>();
+        Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Error) errors.Add(text); };
+        Application.logMessageReceived += onLog;
+        manager.CreateNewProject("blocked");
+        File.WriteAllText(ProjectManager.projectsPath + "blocked", "");
+        pictures.SetSimulationPictureID("int");
+        pictures.SaveActivePhoto();
+        Application.logMessageReceived -= onLog;
+        Assert.Single(errors, e => e.StartsWith("Unable to save photo int"));
         Make<PictureManagerProxy>().ClearLoadedPictures();
         Assert.Empty(PictureManager.loadedPictures);
     }
