@@ -68,6 +68,7 @@ public class LibraryTests : SceneTest
     [InlineData("ext*", StringTools.StringTest.StartsWith, "interior", false)]
     [InlineData("*rior", StringTools.StringTest.EndsWith, "exterior", true)]
     [InlineData("*ter*", StringTools.StringTest.Contains, "exterior", true)]
+    [InlineData("ex*or", StringTools.StringTest.None, "interior", false)]
     public void PatternsPickTheirTest(string pattern, StringTools.StringTest test, string value, bool matches)
     {
         Assert.Equal(test, StringTools.GetStringTest(pattern, out _));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Zalriria.Tools
@@ -24,12 +25,16 @@ namespace Zalriria.Tools
             baseString = baseString.Replace('ë', 'e');
             baseString = baseString.Replace('À', 'a');
             baseString = baseString.Replace('à', 'a');
+            baseString = baseString.Replace('â', 'a');
             baseString = baseString.Replace('î', 'i');
             baseString = baseString.Replace('ï', 'i');
             baseString = baseString.Replace('Ç', 'c');
             baseString = baseString.Replace('ç', 'c');
+            baseString = baseString.Replace('ô', 'o');
             baseString = baseString.Replace("œ", "oe");
             baseString = baseString.Replace('Ù', 'u');
+            baseString = baseString.Replace('ù', 'u');
+            baseString = baseString.Replace('û', 'u');
 
             return baseString;
         }
@@ -45,6 +50,11 @@ namespace Zalriria.Tools
         {
             string stringValue = string.Empty;
             StringTest test = GetStringTest(searchPattern, out stringValue);
+
+            // A wildcard only in the middle has no test of its own: the whole value must match, the
+            // wildcard standing for any text.
+            if (test == StringTest.None && searchPattern.Contains("*"))
+                return Regex.IsMatch(valueToCheck == null ? String.Empty : valueToCheck.Trim(), "^" + Regex.Escape(searchPattern.Trim()).Replace("\\*", ".*") + "$");
 
             return TestString(valueToCheck, test, stringValue);
         }
