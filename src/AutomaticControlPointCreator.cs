@@ -25,7 +25,8 @@ public class AutomaticControlPointCreator : MonoBehaviour
         }
 
         //close area
-        cpc.CreateAtScreenPoint(screenControlPoints[0]);
+        if (screenControlPoints.Length > 0)
+            cpc.CreateAtScreenPoint(screenControlPoints[0]);
     }
 	
 }
