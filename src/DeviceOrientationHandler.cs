@@ -10,12 +10,12 @@ public class DeviceOrientationHandler : MonoBehaviour
 	{
 		// Runs every frame, so a matching entry fires its event on every frame the device stays in
 		// that orientation. With several matches, the last one sets Screen.orientation.
-		for (int _tempInt = 0; _tempInt < deviceOrientations.Length; _tempInt++)
+		for (int i = 0; i < deviceOrientations.Length; i++)
 		{
-			if (Input.deviceOrientation == deviceOrientations[_tempInt].orientation)
+			if (Input.deviceOrientation == deviceOrientations[i].orientation)
 			{
-				deviceOrientations[_tempInt].onOrientationDetected.Invoke();
-				Screen.orientation = deviceOrientations[_tempInt].linkedScreenOrientation;
+				deviceOrientations[i].onOrientationDetected.Invoke();
+				Screen.orientation = deviceOrientations[i].linkedScreenOrientation;
 			}
 		}
 	}

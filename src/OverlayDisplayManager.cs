@@ -46,15 +46,15 @@ public class OverlayDisplayManager : MonoBehaviour
     //redirect to circumvent weird multiple values
     public void SetHeight(string value)
     {
-        int tempI;
-        if (int.TryParse(value, out tempI))
+        int heightValue;
+        if (int.TryParse(value, out heightValue))
         {
             for(int i = 0; i < sizes.Length; ++i)
             {
-                if (tempI > sizes[i].height)
+                if (heightValue > sizes[i].height)
                 {
                     currentProductSize = sizes[i];
-                    totalHeight = tempI;
+                    totalHeight = heightValue;
                 }
                 else
                 {
@@ -72,19 +72,19 @@ public class OverlayDisplayManager : MonoBehaviour
 
     public void SetBorder(string value)
     {
-        float tempF;
-        if (float.TryParse(value, out tempF))
+        float border;
+        if (float.TryParse(value, out border))
         {
-            topBorder = tempF;
+            topBorder = border;
         }
     }
 
     public void SetLowerBorder(string value)
     {
-        float tempF;
-        if (float.TryParse(value, out tempF))
+        float border;
+        if (float.TryParse(value, out border))
         {
-            baseBorder = tempF;
+            baseBorder = border;
         }
     }
 

@@ -178,14 +178,14 @@ public class PoseEstimation : MonoBehaviour
 
         // Centroid of the four model points. For corners (±1, 0, ±1) it is the origin, and
         // modelRadius becomes √2 ≈ 1.414.
-        Vector3 OmittedDepth = new Vector3((modelPoints[0].x + modelPoints[1].x + modelPoints[2].x + modelPoints[3].x) / 4,
-                                           (modelPoints[0].y + modelPoints[1].y + modelPoints[2].y + modelPoints[3].y) / 4,
-                                           (modelPoints[0].z + modelPoints[1].z + modelPoints[2].z + modelPoints[3].z) / 4);
+        Vector3 centroid = new Vector3((modelPoints[0].x + modelPoints[1].x + modelPoints[2].x + modelPoints[3].x) / 4,
+                                       (modelPoints[0].y + modelPoints[1].y + modelPoints[2].y + modelPoints[3].y) / 4,
+                                       (modelPoints[0].z + modelPoints[1].z + modelPoints[2].z + modelPoints[3].z) / 4);
 
         modelRadius = 0.0f;
         foreach (Vector3 point in modelPoints)
         {
-            float distance = Vector3.Distance(point, OmittedDepth);
+            float distance = Vector3.Distance(point, centroid);
 
             if (distance > modelRadius)
                 modelRadius = distance;

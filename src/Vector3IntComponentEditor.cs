@@ -11,10 +11,10 @@ public class Vector3IntComponentEditor : MonoBehaviour
     /// </summary>
     public void SetX(string x)
     {
-        int geb = 0;
-        if (int.TryParse(x, out geb))
+        int value = 0;
+        if (int.TryParse(x, out value))
         {
-            SetX(geb);
+            SetX(value);
         }
     }
 
@@ -24,10 +24,10 @@ public class Vector3IntComponentEditor : MonoBehaviour
     }
     public void SetY(string y)
     {
-        var geb = 0;
-        if (int.TryParse(y, out geb))
+        var value = 0;
+        if (int.TryParse(y, out value))
         {
-            SetY(geb);
+            SetY(value);
         }
     }
 
@@ -37,10 +37,10 @@ public class Vector3IntComponentEditor : MonoBehaviour
     }
     public void SetZ(string z)
     {
-        var geb = 0;
-        if (int.TryParse(z, out geb))
+        var value = 0;
+        if (int.TryParse(z, out value))
         {
-            SetZ(geb);
+            SetZ(value);
         }
     }
 
