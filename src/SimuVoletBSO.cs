@@ -109,8 +109,7 @@ public class SimuVoletBSO : ProductSimulationBase, IProductSimulation
 
         if (Mathf.CeilToInt(nombreLames) < lames.Count)
         {
-            int initCount = lames.Count;
-            for (int i = initCount - 1; i >= Mathf.CeilToInt(nombreLames); i--)
+            for (int i = lames.Count - 1; i >= Mathf.CeilToInt(nombreLames); i--)
             {
                 activeLame = lames[i];
                 lames.RemoveAt(i);
@@ -137,11 +136,11 @@ public class SimuVoletBSO : ProductSimulationBase, IProductSimulation
 
     public void SetStoreState(bool closed)
     {
-        Quaternion lameRoatation = closed ? Quaternion.Euler(149, 0, 180) : Quaternion.Euler(100, 0, 180);
+        Quaternion lameRotation = closed ? Quaternion.Euler(149, 0, 180) : Quaternion.Euler(100, 0, 180);
 
         for (int i = 0; i < lames.Count; i++)
         {
-            lames[i].localRotation = lameRoatation;
+            lames[i].localRotation = lameRotation;
         }
     }
 }
