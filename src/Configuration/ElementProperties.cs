@@ -43,14 +43,13 @@ namespace Configuration
             {
                 return Vector3.zero;
             }
-            Vector3 zero = Vector3.zero;
+            Vector3 position = Vector3.zero;
             Bounds localSceneBounds = SizeTools.GetLocalSceneBounds(parent, true);
             Vector3 min = localSceneBounds.min;
             Vector3 size = localSceneBounds.size;
-            zero = Vector3.zero;
-            zero.x += ((min.x + (size.x * dependency.anchor.x)) + dependency.positionToAnchor.x);
-            zero.y += ((min.y + (size.y * dependency.anchor.y)) + dependency.positionToAnchor.y);
-            return (zero + new Vector3(0f, 0f, (min.z + (size.z * dependency.anchor.z)) + dependency.positionToAnchor.z));
+            position.x += ((min.x + (size.x * dependency.anchor.x)) + dependency.positionToAnchor.x);
+            position.y += ((min.y + (size.y * dependency.anchor.y)) + dependency.positionToAnchor.y);
+            return (position + new Vector3(0f, 0f, (min.z + (size.z * dependency.anchor.z)) + dependency.positionToAnchor.z));
         }
 
         /// <summary>
@@ -97,14 +96,13 @@ namespace Configuration
             {
                 return Vector3.zero;
             }
-            Vector3 zero = Vector3.zero;
+            Vector3 position = Vector3.zero;
             Bounds localSceneBounds = SizeTools.GetLocalSceneBounds(parent, true);
             Vector3 min = localSceneBounds.min;
             Vector3 size = localSceneBounds.size;
-            zero = Vector3.zero;
-            zero.x += ((min.x + (size.x * component.dependencies[dependencyIndex].anchor.x)) + component.dependencies[dependencyIndex].positionToAnchor.x);
-            zero.y += ((min.y + (size.y * component.dependencies[dependencyIndex].anchor.y)) + component.dependencies[dependencyIndex].positionToAnchor.y);
-            return (zero + new Vector3(0f, 0f, (min.z + (size.z * component.dependencies[dependencyIndex].anchor.z)) + component.dependencies[dependencyIndex].positionToAnchor.z));
+            position.x += ((min.x + (size.x * component.dependencies[dependencyIndex].anchor.x)) + component.dependencies[dependencyIndex].positionToAnchor.x);
+            position.y += ((min.y + (size.y * component.dependencies[dependencyIndex].anchor.y)) + component.dependencies[dependencyIndex].positionToAnchor.y);
+            return (position + new Vector3(0f, 0f, (min.z + (size.z * component.dependencies[dependencyIndex].anchor.z)) + component.dependencies[dependencyIndex].positionToAnchor.z));
         }
 
         /// <summary>
@@ -123,14 +121,13 @@ namespace Configuration
             {
                 return Vector3.zero;
             }
-            Vector3 zero = Vector3.zero;
+            Vector3 position = Vector3.zero;
             Bounds localSceneBounds = SizeTools.GetLocalSceneBounds(parent, true);
             Vector3 min = localSceneBounds.min;
             Vector3 size = localSceneBounds.size;
-            zero = Vector3.zero;
-            zero.x += (((dependency.anchor.x != -1f) ? (min.x + (size.x * dependency.anchor.x)) : 0f) + dependency.positionToAnchor.x);
-            zero.y += (((dependency.anchor.y != -1f) ? (min.y + (size.y * dependency.anchor.y)) : 0f) + dependency.positionToAnchor.y);
-            return (zero + new Vector3(0f, 0f, ((dependency.anchor.z != -1f) ? (min.z + (size.z * dependency.anchor.z)) : 0f) + dependency.positionToAnchor.z));
+            position.x += (((dependency.anchor.x != -1f) ? (min.x + (size.x * dependency.anchor.x)) : 0f) + dependency.positionToAnchor.x);
+            position.y += (((dependency.anchor.y != -1f) ? (min.y + (size.y * dependency.anchor.y)) : 0f) + dependency.positionToAnchor.y);
+            return (position + new Vector3(0f, 0f, ((dependency.anchor.z != -1f) ? (min.z + (size.z * dependency.anchor.z)) : 0f) + dependency.positionToAnchor.z));
         }
 
         /// <summary>
@@ -178,31 +175,31 @@ namespace Configuration
             {
                 return;
             }
-            ElementProperties orCreateElementProperties = obj.GetComponent<ElementProperties>();
-            if (orCreateElementProperties == null)
+            ElementProperties properties = obj.GetComponent<ElementProperties>();
+            if (properties == null)
             {
-                orCreateElementProperties = obj.AddComponent<ElementProperties>();
+                properties = obj.AddComponent<ElementProperties>();
             }
-            Debug.Log(orCreateElementProperties);
-            if (orCreateElementProperties.zoneOffsetData == null)
+            Debug.Log(properties);
+            if (properties.zoneOffsetData == null)
             {
-                orCreateElementProperties.zoneOffsetData = new List<ZoneOffsetData>();
+                properties.zoneOffsetData = new List<ZoneOffsetData>();
             }
-            int index = orCreateElementProperties.zoneOffsetData.FindIndex(e => e.zoneID == zone);
-            if ((index >= 0) && (index < orCreateElementProperties.zoneOffsetData.Count))
+            int index = properties.zoneOffsetData.FindIndex(e => e.zoneID == zone);
+            if ((index >= 0) && (index < properties.zoneOffsetData.Count))
             {
                 if (offset != Vector3.zero)
                 {
-                    orCreateElementProperties.zoneOffsetData[index].offset = offset;
+                    properties.zoneOffsetData[index].offset = offset;
                 }
                 else
                 {
-                    orCreateElementProperties.zoneOffsetData.RemoveAt(index);
+                    properties.zoneOffsetData.RemoveAt(index);
                 }
             }
             else if (offset != Vector3.zero)
             {
-                orCreateElementProperties.zoneOffsetData.Add(new ZoneOffsetData(zone, offset));
+                properties.zoneOffsetData.Add(new ZoneOffsetData(zone, offset));
             }
         }
 
@@ -228,8 +225,8 @@ namespace Configuration
                 dependencyPosition.x /= SizeTools.GetHierarchyScale(parent).x;
                 dependencyPosition.y /= SizeTools.GetHierarchyScale(parent).y;
                 dependencyPosition.z /= SizeTools.GetHierarchyScale(parent).z;
-                Matrix4x4 matrixx = Matrix4x4.TRS(parent.transform.position, parent.transform.rotation, parent.transform.lossyScale);
-                dependency.dependency.transform.position = matrixx.MultiplyPoint(dependencyPosition);
+                Matrix4x4 parentMatrix = Matrix4x4.TRS(parent.transform.position, parent.transform.rotation, parent.transform.lossyScale);
+                dependency.dependency.transform.position = parentMatrix.MultiplyPoint(dependencyPosition);
                 dependency.dependency.transform.rotation = parent.transform.rotation;
                 // Reads the dependency's size and applies it again after it has been moved and
                 // possibly reparented.
