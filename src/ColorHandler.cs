@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Configuration;
 using Zalriria.DynamicParameters;
 using Zalriria.StandardEvents;
@@ -45,22 +44,22 @@ public class ColorHandler : MonoBehaviour
 
     private void Start()
     {
-        // Delegate.Remove in OnDestroy finds this entry because delegates compare by target and
+        // The -= in OnDestroy finds this entry because delegates compare by target and
         // method.
-        OnRegisterChanged = (Action)Delegate.Combine(OnRegisterChanged, new Action(Setup));
-        Transform transform = base.transform.Find("Background");
+        OnRegisterChanged += Setup;
+        Transform background = base.transform.Find("Background");
         // One swatch per child of "Background"; Start throws when that child is missing.
-        this.menuColors = new Image[transform.childCount];
+        this.menuColors = new Image[background.childCount];
         for (int i = 0; i < this.menuColors.Length; i++)
         {
-            this.menuColors[i] = transform.GetChild(i).GetComponent<Image>();
+            this.menuColors[i] = background.GetChild(i).GetComponent<Image>();
         }
         this.SetColorID(0);
     }
 
     private void OnDestroy()
     {
-        OnRegisterChanged = (Action)Delegate.Remove(OnRegisterChanged, new Action(Setup));
+        OnRegisterChanged -= Setup;
     }
 
     /// <summary>
@@ -87,7 +86,7 @@ public class ColorHandler : MonoBehaviour
     {
         base.gameObject.SetActive(false);
         Debug.Log("Running setup for " + base.gameObject.name);
-        GameObject gameObject = null;
+        GameObject linkedObject = null;
         if (ColorHandler.linkedObjects == null)
         {
             Debug.Log("linkedObjects is null");
@@ -101,53 +100,46 @@ public class ColorHandler : MonoBehaviour
         }
         else
         {
-            bool flag = false;
+            bool anyActiveSelf = false;
             Debug.Log(this.elementID + " (" + ColorHandler.linkedObjects.GetByID(this.elementID).Count + ")");
             for (int i = 0; i < ColorHandler.linkedObjects.GetByID(this.elementID).Count; i++)
             {
-                Debug.Log(string.Concat(new object[]
-                {
-                    ColorHandler.linkedObjects.GetByID(this.elementID)[i],
-                    " > ",
-                    ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeSelf,
-                    " >> ",
-                    ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy
-                }));
+                Debug.Log(ColorHandler.linkedObjects.GetByID(this.elementID)[i] + " > " + ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeSelf + " >> " + ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy);
                 // The panel shows when a linked object is activeSelf and active in the hierarchy;
                 // its position comes from the last such one.
                 if (ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeSelf)
                 {
-                    flag = true;
+                    anyActiveSelf = true;
                     if (ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy)
                     {
-                        gameObject = ColorHandler.linkedObjects.GetByID(this.elementID)[i];
+                        linkedObject = ColorHandler.linkedObjects.GetByID(this.elementID)[i];
                     }
                 }
             }
-            if (!flag || gameObject == null)
+            if (!anyActiveSelf || linkedObject == null)
             {
                 this.selectionUI.gameObject.SetActive(false);
             }
             else
             {
-                this.size = SizeTools.GetSize(gameObject, true);
+                this.size = SizeTools.GetSize(linkedObject, true);
                 if (this.refObj == null)
                 {
                     this.refObj = new GameObject("colorSphere");
                     this.refObj.transform.localScale = Vector3.one * 0.01f;
                 }
-                if (gameObject != null)
+                if (linkedObject != null)
                 {
-                    this.refObj.transform.SetParent(gameObject.transform);
+                    this.refObj.transform.SetParent(linkedObject.transform);
                 }
                 // Puts the marker at minus half the size, converted into the parent's local units.
                 // Example: size (2, 4, 6), parent scale 2 gives localPosition (-0.5, -1, -1.5).
                 this.refObj.transform.localPosition = -new Vector3(this.size.x / this.refObj.transform.parent.localScale.x, this.size.y / this.refObj.transform.parent.localScale.y, this.size.z / this.refObj.transform.parent.localScale.z) / 2f;
                 this.refObjPos = this.refObj.transform.position;
-                Vector2 vector = Camera.main.WorldToScreenPoint(this.refObjPos);
+                Vector2 screenPoint = Camera.main.WorldToScreenPoint(this.refObjPos);
                 // Screen pixels divided by scaleFactor give canvas units. Example: (800, 400) at
                 // scaleFactor 2 gives (400, 200).
-                this.selectionUI.GetComponent<RectTransform>().anchoredPosition = vector / this.GetCanvas(base.gameObject).scaleFactor;
+                this.selectionUI.GetComponent<RectTransform>().anchoredPosition = screenPoint / this.GetCanvas(base.gameObject).scaleFactor;
                 this.selectionUI.gameObject.SetActive(true);
             }
         }
@@ -158,17 +150,17 @@ public class ColorHandler : MonoBehaviour
     /// </summary>
     public Canvas GetCanvas(GameObject uiElement)
     {
-        Transform transform = uiElement.transform;
+        Transform parentTransform = uiElement.transform;
         Canvas canvas;
         do
         {
-            canvas = transform.GetComponent<Canvas>();
+            canvas = parentTransform.GetComponent<Canvas>();
             if (canvas == null)
             {
-                transform = transform.parent;
+                parentTransform = parentTransform.parent;
             }
         }
-        while (canvas == null && transform != null);
+        while (canvas == null && parentTransform != null);
         return canvas;
     }
 }

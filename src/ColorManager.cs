@@ -1,5 +1,4 @@
 using Zalriria.StandardEvents;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
