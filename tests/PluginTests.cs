@@ -6,7 +6,7 @@ using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-/// <summary>The jobs that go through the plugins: camera and album, share sheet, rating prompt, log viewer, outlines.</summary>
+/// <summary>What goes through the plugins: camera and album, share sheet, rating prompt, log viewer, outlines.</summary>
 public class PluginTests : SceneTest
 {
     static string Printed(Action action)
