@@ -20,11 +20,11 @@ public class ShowroomDisplayManager : MonoBehaviour
 
     public void SetHeight(string value)
     {
-        int cmhValue;
+        int heightValue;
 
-        if (int.TryParse(value, out cmhValue))
+        if (int.TryParse(value, out heightValue))
         {
-            Debug.Log("value : " + cmhValue);
+            Debug.Log("value : " + heightValue);
             for (int i = 0; i < sizes.Length; i++)
             {
                 if (i == sizes.Length)
@@ -33,10 +33,10 @@ public class ShowroomDisplayManager : MonoBehaviour
                     break;
                 }
 
-                if (cmhValue > sizes[i].height)
+                if (heightValue > sizes[i].height)
                 {
                     currentProductSize = sizes[i];
-                    height = cmhValue;
+                    height = heightValue;
                 }
                 else
                 {

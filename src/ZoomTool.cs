@@ -41,9 +41,9 @@ public class ZoomTool : MonoBehaviour
         // For example, base 5 and pZoom -2 give a depth of 3.
         zoomFactor = pZoom;
         // Keeps the target at the same screen point and changes only its depth from Camera.main.
-        Vector3 tempZoom = Camera.main.WorldToScreenPoint(target.transform.position);
-        tempZoom.z = zoomFactor + zoomBase;
-        target.transform.position = Camera.main.ScreenToWorldPoint(tempZoom);
+        Vector3 screenPoint = Camera.main.WorldToScreenPoint(target.transform.position);
+        screenPoint.z = zoomFactor + zoomBase;
+        target.transform.position = Camera.main.ScreenToWorldPoint(screenPoint);
     }
 
     public void PopZoom()
