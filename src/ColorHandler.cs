@@ -100,23 +100,18 @@ public class ColorHandler : MonoBehaviour
         }
         else
         {
-            bool anyActiveSelf = false;
             Debug.Log(this.elementID + " (" + ColorHandler.linkedObjects.GetByID(this.elementID).Count + ")");
             for (int i = 0; i < ColorHandler.linkedObjects.GetByID(this.elementID).Count; i++)
             {
                 Debug.Log(ColorHandler.linkedObjects.GetByID(this.elementID)[i] + " > " + ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeSelf + " >> " + ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy);
-                // The panel shows when a linked object is activeSelf and active in the hierarchy;
-                // its position comes from the last such one.
-                if (ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeSelf)
+                // The panel shows when a linked object is active in the hierarchy; its position
+                // comes from the last such one.
+                if (ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy)
                 {
-                    anyActiveSelf = true;
-                    if (ColorHandler.linkedObjects.GetByID(this.elementID)[i].activeInHierarchy)
-                    {
-                        linkedObject = ColorHandler.linkedObjects.GetByID(this.elementID)[i];
-                    }
+                    linkedObject = ColorHandler.linkedObjects.GetByID(this.elementID)[i];
                 }
             }
-            if (!anyActiveSelf || linkedObject == null)
+            if (linkedObject == null)
             {
                 this.selectionUI.gameObject.SetActive(false);
             }
@@ -128,10 +123,7 @@ public class ColorHandler : MonoBehaviour
                     this.refObj = new GameObject("colorSphere");
                     this.refObj.transform.localScale = Vector3.one * 0.01f;
                 }
-                if (linkedObject != null)
-                {
-                    this.refObj.transform.SetParent(linkedObject.transform);
-                }
+                this.refObj.transform.SetParent(linkedObject.transform);
                 // Puts the marker at minus half the size, converted into the parent's local units.
                 // Example: size (2, 4, 6), parent scale 2 gives localPosition (-0.5, -1, -1.5).
                 this.refObj.transform.localPosition = -new Vector3(this.size.x / this.refObj.transform.parent.localScale.x, this.size.y / this.refObj.transform.parent.localScale.y, this.size.z / this.refObj.transform.parent.localScale.z) / 2f;
