@@ -216,10 +216,11 @@ public class OverlayDisplayManager : MonoBehaviour
                 height = totalHeight - (baseBorder) - topBorder;
             }
             overlapPercentage = (overlap) / height;
-            onNewOverlapPercentage.Invoke((Mathf.RoundToInt(overlapPercentage * 1000.0f) * 0.1f) + "%");
+            float roundedPercentage = Mathf.RoundToInt(overlapPercentage * 1000.0f) * 0.1f;
+            onNewOverlapPercentage.Invoke(roundedPercentage + "%");
             if (overflowDisplay != null)
             {
-                overflowDisplay.text = (Mathf.RoundToInt(overlap).ToString() + "/" + Mathf.RoundToInt(height) + " => " + (Mathf.RoundToInt(overlapPercentage * 1000.0f) * 0.1f) + "%");
+                overflowDisplay.text = (Mathf.RoundToInt(overlap).ToString() + "/" + Mathf.RoundToInt(height) + " => " + roundedPercentage + "%");
             }
 
             onNewSizeDelta.Invoke(Mathf.Abs(currentProductSize.other - currentProductSize.torroria) + " mm");
