@@ -27,10 +27,11 @@ public class ToolBase : MonoBehaviour {
         }
 
 		if (Input.touchCount == 2) {
+            Vector2 gap = Input.GetTouch(0).position - Input.GetTouch(1).position;
             if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
-                prevMousePosition = Input.GetTouch(0).position - Input.GetTouch(1).position;
-            scrollValue = Input.GetTouch(0).position - Input.GetTouch(1).position - prevMousePosition;
-            prevMousePosition = Input.GetTouch(0).position - Input.GetTouch(1).position;
+                prevMousePosition = gap;
+            scrollValue = gap - prevMousePosition;
+            prevMousePosition = gap;
         } else {
             scrollValue = Vector3.zero;
         }
