@@ -101,10 +101,11 @@ namespace Zalriria.Tools
             MeshFilter[] filters = includeChildren ? obj.GetComponentsInChildren<MeshFilter>(true) : new MeshFilter[] { obj.GetComponent<MeshFilter>() };
             Bounds bounds = new Bounds();
             bool found = false;
+            ElementProperties properties = obj.GetComponent<ElementProperties>();
 
             foreach (MeshFilter filter in filters)
             {
-                if (filter == null || filter.sharedMesh == null || InDependent(obj, filter.transform))
+                if (filter == null || filter.sharedMesh == null || InDependent(properties, obj, filter.transform))
                     continue;
 
                 Bounds meshBounds = filter.sharedMesh.bounds;
@@ -128,9 +129,8 @@ namespace Zalriria.Tools
         /// <summary>
         /// Whether t is, or stands under, one of the dependents of obj's ElementProperties.
         /// </summary>
-        static bool InDependent(GameObject obj, Transform t)
+        static bool InDependent(ElementProperties properties, GameObject obj, Transform t)
         {
-            ElementProperties properties = obj.GetComponent<ElementProperties>();
             for (; properties != null && t != null && t != obj.transform; t = t.parent)
             {
                 if (properties.dependencies.Exists(d => d.dependency == t.gameObject))
